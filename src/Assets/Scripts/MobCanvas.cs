@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class MobCanvas : MonoBehaviour
+{
+
+    // Update is called once per frame
+    void Update()
+    {
+        transform.LookAt(Camera.main.transform.position);
+    }
+}
