@@ -30,6 +30,7 @@ public class Mob2 : Mob
         player = FindObjectOfType<Player>();
         RB = GetComponent<Rigidbody>();
         animator = GetComponentInChildren<Animator>();
+        agent = GetComponent<NavMeshAgent>();
 
         animator.SetBool("Walk", false);
         animator.SetBool("Chase", false);
@@ -42,6 +43,7 @@ public class Mob2 : Mob
         canvastime = 0;
         canvason = false;
 
+        IsAlive = true;
         StartCoroutine(Fade());
     }
 
