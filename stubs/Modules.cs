@@ -21,9 +21,9 @@ namespace UnityEngine.AI
         // Each frame: straight toward the destination at its speed, until it arrives.
         internal void Move()
         {
+            if (!hasPath) return;
             var way = destination - transform.position;
             float step = speed * Time.deltaTime;
-            if (!hasPath) return;
             if (way.magnitude > step) transform.position += way.normalized * step;
             else
             {
