@@ -17,8 +17,9 @@ namespace UnityEngine
         internal static readonly List<Routine> routines = new List<Routine>();
         internal static int frame;
 
-        // Start of each new behaviour, FixedUpdate (not while time stands), Update, due coroutines and Invokes,
-        // the agents' moves, then destroyed objects go and a pending scene load is done.
+        // Start of each new behaviour, FixedUpdate once for each fixed step that the frame's game time has passed (none
+        // in some frames, none while time stands), Update, due coroutines and Invokes, the agents' moves, then destroyed
+        // objects go and a pending scene load is done.
         public static void Frame()
         {
             frame++;
@@ -28,7 +29,8 @@ namespace UnityEngine
                 b.started = true;
                 if (Call(b, "Start") is IEnumerator routine) b.StartCoroutine(routine);
             }
-            if (Time.timeScale != 0) foreach (var b in Live<MonoBehaviour>()) Call(b, "FixedUpdate");
+            for (; Time.fixedTime + Time.fixedDeltaTime <= Time.time; Time.fixedTime += Time.fixedDeltaTime)
+                foreach (var b in Live<MonoBehaviour>()) Call(b, "FixedUpdate");
             foreach (var b in Live<MonoBehaviour>()) Call(b, "Update");
             foreach (var r in routines.ToArray().Where(r => r.frame < frame && r.wake <= Time.time)) r.Step();
             foreach (var agent in Live<NavMeshAgent>()) agent.Move();
@@ -121,7 +123,7 @@ namespace UnityEngine
     {
         public MonoBehaviour owner;
         public IEnumerator routine;
-        public float wake;
+        public double wake;
         public int frame;
 
         public void Step()
@@ -153,8 +155,9 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float timeScale = 1, fixedDeltaTime = 1 / 60f;
-        internal static float time;
+        // Unity's default fixed step, 50 a second, beside 60 frames a second.
+        public static float timeScale = 1, fixedDeltaTime = 0.02f;
+        internal static double time, fixedTime;
         public static float deltaTime => timeScale / 60;
     }
 

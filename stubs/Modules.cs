@@ -109,15 +109,15 @@ namespace UnityStandardAssets.CrossPlatformInput
     public static class CrossPlatformInputManager
     {
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-        static readonly HashSet<string> pressed = new HashSet<string>();
+        static readonly Dictionary<string, int> pressed = new Dictionary<string, int>();
 
         public static float GetAxis(string name) => axes.GetValueOrDefault(name);
 
         public static void SetAxis(string name, float value) => axes[name] = value;
 
-        // A press is seen once.
-        public static bool GetButtonDown(string name) => pressed.Remove(name);
+        // A press is seen for the whole of the next frame, and then no more.
+        public static bool GetButtonDown(string name) => pressed.GetValueOrDefault(name) == Engine.frame;
 
-        public static void SetButtonDown(string name) => pressed.Add(name);
+        public static void SetButtonDown(string name) => pressed[name] = Engine.frame + 1;
     }
 }

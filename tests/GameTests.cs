@@ -101,15 +101,20 @@ public class GameTests
         StartGame();
         Ahead<Mob1>(2);
         Game.Run("hit");
-        Wait(1);
+        Wait(3);
         Assert.Equal(0.8f, Bar<Mob1>());
         Game.Run("hit");
-        Wait(1);
+        Wait(3);
         Assert.Equal(0.8f, Bar<Mob1>());
-        Wait(24);
-        Game.Run("hit");
-        Wait(1);
-        Assert.Equal(0.6f, Bar<Mob1>());
+        // Each press a frame later in the 6-frame round of 5 fixed steps: the one in a frame without a step attacks too.
+        for (int i = 0; i < 6; i++)
+        {
+            Wait(28);
+            Game.Run("hit");
+            Wait(3);
+            Assert.True(player.GetComponent<Animator>().GetBool("Attack"));
+        }
+        Assert.Equal(0, Bar<Mob1>());
     }
 
     [Fact]
@@ -200,12 +205,14 @@ public class GameTests
         var animator = mob.GetComponent<Animator>();
         Wait(1);
         Assert.True(animator.GetBool("Chase"));
+        Wait(30);
+        Assert.InRange(Vector3.Distance(mob.transform.position, player.transform.position), 7.4f, 7.6f);
         Ahead<Mob2>(16);
         Wait(1);
         Assert.False(animator.GetBool("Chase"));
         Ahead<Mob2>(2);
         Game.Run("hit");
-        Wait(1);
+        Wait(3);
         Assert.Equal(0.8f, Bar<Mob2>());
         for (int i = 0; i < 4; i++) mob.ReceiveDamage();
         Assert.True(animator.GetBool("Death"));

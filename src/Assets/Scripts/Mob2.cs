@@ -66,6 +66,7 @@ public class Mob2 : Mob
                 targetRotation = Quaternion.LookRotation((player.transform.position - transform.position).normalized);
                 RB.rotation = Quaternion.Slerp(RB.rotation, targetRotation, Rspeed);
             }
+            RB.position += dir * Speed * Time.fixedDeltaTime;
         }
     }
 

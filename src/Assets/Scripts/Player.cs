@@ -15,6 +15,7 @@ public class Player : MonoBehaviour
     private Animator animator;
     public float AttackCd = 0.4f;
     private bool AttackOn;
+    private bool hitpressed;
     private float attackcd;
     private bool GetHit;
     private int framecount;
@@ -57,8 +58,9 @@ public class Player : MonoBehaviour
                 animator.SetBool("Attack", false);
             }
         }
-        if (CrossPlatformInputManager.GetButtonDown("Hit"))// attack
+        if (hitpressed)// attack
         {
+            hitpressed = false;
             if (AttackOn)
             {
                 Hit();
@@ -75,6 +77,10 @@ public class Player : MonoBehaviour
 
     void Update()
     {
+        if (CrossPlatformInputManager.GetButtonDown("Hit"))
+        {
+            hitpressed = true;
+        }
         if (framecount == 20)
         {
             Vector3 origin = transform.position;
