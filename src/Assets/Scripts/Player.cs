@@ -71,8 +71,7 @@ public class Player : MonoBehaviour
             }
 
         }
-        float a = CrossPlatformInputManager.GetAxis("Vertical");
-        animator.SetFloat("Forward", a);
+        animator.SetFloat("Forward", CrossPlatformInputManager.GetAxis("Vertical"));
     }
 
     void Update()
@@ -83,8 +82,6 @@ public class Player : MonoBehaviour
         }
         if (framecount == 20)
         {
-            Vector3 origin = transform.position;
-            origin.y += 1;
             Ray ray = new Ray(transform.position, transform.forward);
             if (Physics.SphereCast(ray, 1f, out hit1, 14f))
             {
