@@ -54,7 +54,7 @@ public class Mob1 : Mob
         canvason = false;
 
         IsAlive = true;
-        StartCoroutine(Fade());
+        StartCoroutine(FadeOut());
 
         agent.speed = WalkSpeed;
     }
@@ -154,7 +154,7 @@ public class Mob1 : Mob
             else if (canvason)
             {
                 canvason = false;
-                StartCoroutine(Fade());
+                StartCoroutine(FadeOut());
 
             }
         }
@@ -198,7 +198,7 @@ public class Mob1 : Mob
             canvastime = 10;
             if (canvason == false)
             {
-                StartCoroutine(fade());
+                StartCoroutine(FadeIn());
                 canvason = true;
             }
             if (hp < 1)
@@ -206,7 +206,7 @@ public class Mob1 : Mob
                 animator.SetTrigger("Death");
                 Invoke("Die", 10f);
                 IsAlive = false;
-                StartCoroutine(Fade());
+                StartCoroutine(FadeOut());
                 gameObject.GetComponent<BoxCollider>().enabled = false;
                 player.targets.Remove(gameObject.transform);
                 agent.speed = 0;
@@ -220,7 +220,7 @@ public class Mob1 : Mob
         Destroy(gameObject);
     }
 
-    IEnumerator Fade()
+    IEnumerator FadeOut()
     {
         for (float f = 1f; f >= 0; f -= 0.1f)
         {
@@ -235,7 +235,7 @@ public class Mob1 : Mob
         image.color = new Color(0f, 0f, 0f, 0f);
         image2.color = new Color(255, 0, 0, 0f);
     }
-    IEnumerator fade()
+    IEnumerator FadeIn()
     {
         for (float f = 0f; f <= 1; f += 0.1f)
         {

@@ -44,7 +44,7 @@ public class Mob2 : Mob
         canvason = false;
 
         IsAlive = true;
-        StartCoroutine(Fade());
+        StartCoroutine(FadeOut());
     }
 
     void FixedUpdate()
@@ -116,7 +116,7 @@ public class Mob2 : Mob
         else if (canvason)
         {
             canvason = false;
-            StartCoroutine(Fade());
+            StartCoroutine(FadeOut());
 
         }
     }
@@ -153,7 +153,7 @@ public class Mob2 : Mob
             canvastime = 10;
             if (canvason == false)
             {
-                StartCoroutine(fade());
+                StartCoroutine(FadeIn());
                 canvason = true;
             }
             if (hp < 1)
@@ -161,7 +161,7 @@ public class Mob2 : Mob
                 animator.SetTrigger("Death");
                 Invoke("Die", 10f);
                 IsAlive = false;
-                StartCoroutine(Fade());
+                StartCoroutine(FadeOut());
                 gameObject.GetComponent<BoxCollider>().enabled = false;
             }
         }
@@ -172,7 +172,7 @@ public class Mob2 : Mob
         Destroy(gameObject);
     }
 
-    IEnumerator Fade()
+    IEnumerator FadeOut()
     {
         for (float f = 1f; f >= 0; f -= 0.1f)
         {
@@ -187,7 +187,7 @@ public class Mob2 : Mob
         image.color = new Color(0f, 0f, 0f, 0f);
         image2.color = new Color(255, 0, 0, 0f);
     }
-    IEnumerator fade()
+    IEnumerator FadeIn()
     {
         for (float f = 0f; f <= 1; f += 0.1f)
         {
