@@ -14,7 +14,7 @@ public class PauseScript : MonoBehaviour
     public Text ClanText;
     private Bear BearRecruit;
     public Image[] bear = new Image[8];
-    private Bear[] Bear = new Bear[8];
+    private Bear[] bears = new Bear[8];
     private int count;
     private Player player;
     private Ads ads;
@@ -48,7 +48,7 @@ public class PauseScript : MonoBehaviour
 
         count = 0;
         ClanText.text = "Clan " + count + "/8";
-        Bear = FindObjectsOfType<Bear>();
+        bears = FindObjectsOfType<Bear>();
 
         mapclose.enabled = false;
         mapclose.image.enabled = false;
@@ -166,17 +166,17 @@ public class PauseScript : MonoBehaviour
 
     void MapUpdate()
     {
-        float a, b;
-        a = player.transform.position.x / 2f - 320;
-        b = player.transform.position.z / 2f - 320;
-        playerpoint.rectTransform.localPosition = new Vector3(a, b, 0f);
+        float x, y;
+        x = player.transform.position.x / 2f - 320;
+        y = player.transform.position.z / 2f - 320;
+        playerpoint.rectTransform.localPosition = new Vector3(x, y, 0f);
         for (int i = 0; i < 8; i++)
         {
-            if (!Bear[i].IsRecruit)
+            if (!bears[i].IsRecruit)
             {
-                a = Bear[i].transform.position.x / 2f - 320;
-                b = Bear[i].transform.position.z / 2f - 320;
-                bear[i].rectTransform.localPosition = new Vector3(a, b, 0f);
+                x = bears[i].transform.position.x / 2f - 320;
+                y = bears[i].transform.position.z / 2f - 320;
+                bear[i].rectTransform.localPosition = new Vector3(x, y, 0f);
             }
             else
             {
